@@ -62,10 +62,7 @@ public class LoadingDots : MonoBehaviour {
 			dot1.transform.localScale = new Vector3(dot1NewScale, dot1NewScale, dot1NewScale);
 
 		} else {
-			// The test subtracts deltaTime without speed1, but the step below uses speed1, so with
-			// speed1 above 1 a dot can drop slightly below zero for one frame before it is
-			// clamped.
-			if(dot1NewScale - (Time.deltaTime) > 0) {
+			if(dot1NewScale - (Time.deltaTime * speed1) > 0) {
 				dot1NewScale = dot1NewScale - (Time.deltaTime * speed1);
 				dot1Scaling = false;
 			} else {
@@ -95,7 +92,7 @@ public class LoadingDots : MonoBehaviour {
 				dot2.transform.localScale = new Vector3(dot2NewScale, dot2NewScale, dot2NewScale);
 				
 			} else {
-				if(dot2NewScale - (Time.deltaTime) > 0) {
+				if(dot2NewScale - (Time.deltaTime * speed1) > 0) {
 					dot2NewScale = dot2NewScale - (Time.deltaTime * speed1);
 					dot2Scaling = false;
 				} else {
@@ -122,7 +119,7 @@ public class LoadingDots : MonoBehaviour {
 				dot3.transform.localScale = new Vector3(dot3NewScale, dot3NewScale, dot3NewScale);
 				
 			} else {
-				if(dot3NewScale - (Time.deltaTime) > 0) {
+				if(dot3NewScale - (Time.deltaTime * speed1) > 0) {
 					dot3NewScale = dot3NewScale - (Time.deltaTime * speed1);
 					dot3Scaling = false;
 				} else {

@@ -25,5 +25,6 @@ public class PlayerTakeDamage : MonoBehaviour
 	{
 		// Subtracts with no clamp, so health can go below zero; a negative damage heals.
 		transform.gameObject.GetComponent<PlayerControlScript>().currentHealth -= damage;
+		transform.gameObject.GetComponent<PlayerControlScript>().damageEffect.GetComponent<DamageEffect>().doEffect = true;
 	}
 }

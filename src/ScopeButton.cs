@@ -47,6 +47,11 @@ public class ScopeButton : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-
+		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+		RaycastHit hit;
+		wasHit = Physics.Raycast(ray, out hit, Mathf.Infinity) && hit.transform.gameObject.tag == "scopeButton";
+		if (wasHit && Input.GetButtonUp("Fire1")) {
+			checkZoomState();
+		}
 	}
 }

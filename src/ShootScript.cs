@@ -147,6 +147,7 @@ public class ShootScript : MonoBehaviour {
 						bulletCopy.transform.LookAt(Camera.main.GetComponent<ThirdPersonCamera>().gunScope.transform.position);
 					}
 					player.GetComponent<WeaponRay>().hitPoint = hitPoint;
+					player.GetComponent<WeaponRay>().shoot = true;
 					player.GetComponent<WeaponRay>().spawnPos.position = spawnPoint.transform.position;
 					bulletCopy.GetComponent<BulletScript>().damagePerBullet = damagePerBullet;
 					bulletCopy.rigidbody.AddForce(bulletCopy.transform.forward * projectileSpeed[currentWeapon]);
@@ -172,11 +173,9 @@ public class ShootScript : MonoBehaviour {
 			// Verifica se o timer de disparo acabou para disparar novamente
 			}else{
 				
-				// The wait is measured against timeBetweenFireRateTimer, which is never assigned
-				// and so stays at zero, not against the timeBetweenFireRate value copied from the
-				// weapon stats.
+				// The wait between bursts is the timeBetweenFireRate copied from the weapon stats.
 				timeBetweenFireRateTempTimer += Time.deltaTime;
-				if(timeBetweenFireRateTempTimer > timeBetweenFireRateTimer){
+				if(timeBetweenFireRateTempTimer > timeBetweenFireRate){
 					currentBullet = 0;
 					timeBetweenFireRateTempTimer = 0;
 				}

@@ -32,9 +32,7 @@ public class WheelScript : MonoBehaviour {
 			newAngles.z += Time.deltaTime * speed;
 		}
 		
-		// Only x gets the new angle; y and z are put back to their start values each frame, so
-		// rotatingY and rotatingZ have no visible effect.
-		transform.eulerAngles = new Vector3(newAngles.x, initEulers.y, initEulers.z);
+		transform.eulerAngles = newAngles;
 		
 	}
 }

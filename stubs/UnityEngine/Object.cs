@@ -616,7 +616,11 @@ namespace UnityEngine
         internal static void DestroyNow(Object obj)
         {
             GameObject go = obj as GameObject;
-            if (go == null)
+            if (obj.destroyed)
+            {
+                return;
+            }
+            if ((object)go == null)
             {
                 Component c = (Component)obj;
                 c.destroyed = true;
