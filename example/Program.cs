@@ -74,6 +74,7 @@ public static class Program
 	// The first scene: what Unity loads first.
 	public static void BuildFirstScene()
 	{
+		ended = false;
 		new GameObject("General").AddComponent<CustomTween>();
 		AddCamera();
 		GameObject music = new GameObject("Music");

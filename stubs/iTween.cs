@@ -235,7 +235,7 @@ public class iTween : MonoBehaviour
     {
         SpriteRenderer sprite = GetComponent<SpriteRenderer>();
         Renderer plain = renderer;
-        if (sprite == null && plain == null)
+        if (sprite == null && (plain == null || plain.material == null))
         {
             return k => { };
         }

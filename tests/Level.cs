@@ -157,6 +157,7 @@ public class Level
 		GameObject bot = Part("Bot", bots[wave], localPosition);
 		bot.tag = "enemy";
 		bot.AddComponent<Rigidbody>();
+		bot.AddComponent<CapsuleCollider>().center = new Vector3(0, 1, 0);
 		GameObject body = Part("BodyCollider", bot, new Vector3(0, 1, 0));
 		body.tag = "enemy";
 		body.AddComponent<BoxCollider>().size = new Vector3(1, 2, 1);

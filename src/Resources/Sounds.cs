@@ -33,7 +33,10 @@ public static class Sounds {
 		clip.length = 0.5f;
 
 		GameObject sound = new GameObject(name);
-		sound.AddComponent<AudioSource>().clip = clip;
+		AudioSource source = sound.AddComponent<AudioSource>();
+		source.clip = clip;
+		// The scripts start the sound themselves, and only while sound is on.
+		source.playOnAwake = false;
 		return sound;
 	}
 }
