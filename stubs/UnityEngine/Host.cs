@@ -31,6 +31,7 @@ namespace UnityEngine
             Time.deltaTime = 0;
             Time.realtimeSinceStartup = 0;
             fixedTime = 0;
+            Input.next = new Input.State();
             Input.Clear();
             PlayerPrefs.DeleteAll();
             Application.Clear();
