@@ -93,6 +93,8 @@ public class LevelScreenTests
 		Assert.Equal(new[] { 0, 1, 0 }, PlayerPrefsX.GetIntArray("Levels"));
 		Assert.Equal(new[] { 1, 0, 0 }, PlayerPrefsX.GetIntArray("LevelsFinished"));
 		Assert.Equal(new[] { 19, 0, 0 }, PlayerPrefsX.GetIntArray("Waves"));
+		Assert.Contains("GA: GA_Design {event_id=Level:Level1}", Host.Lines);
+		Assert.Contains(Host.Lines, l => l.StartsWith("GA: GA_Design {event_id=AverageFPS:"));
 		LoadsThroughTheLoadingScreen(level, "MenuButton", "TitleScreen");
 	}
 
