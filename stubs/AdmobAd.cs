@@ -23,8 +23,6 @@ public class AdmobAd
 
     private static AdmobAd instance;
 
-    public bool BannerShown { get; private set; }
-
     public static AdmobAd Instance()
     {
         if (instance == null)
@@ -36,13 +34,11 @@ public class AdmobAd
 
     public void LoadBannerAd(BannerAdType type, AdLayout layout)
     {
-        BannerShown = true;
         Record("LoadBannerAd " + type + " " + layout);
     }
 
     public void LoadBannerAd(BannerAdType type, AdLayout layout, Vector2 offset, bool useDp)
     {
-        BannerShown = true;
         Record(string.Format(CultureInfo.InvariantCulture, "LoadBannerAd {0} {1} offset ({2}, {3}) {4}",
             type, layout, offset.x, offset.y, useDp));
     }
@@ -54,7 +50,6 @@ public class AdmobAd
 
     public void DestroyBannerAd()
     {
-        BannerShown = false;
         Record("DestroyBannerAd");
     }
 

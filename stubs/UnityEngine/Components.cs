@@ -109,7 +109,6 @@ namespace UnityEngine
         public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
         public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0; }
         public void SetLayerWeight(int layerIndex, float weight) { weights[layerIndex] = weight; }
-        public float GetLayerWeight(int layerIndex) { float w; return weights.TryGetValue(layerIndex, out w) ? w : 0; }
         public void SetLookAtWeight(float weight) { lookAtWeight = weight; }
         public bool IsInTransition(int layerIndex) { return false; }
 

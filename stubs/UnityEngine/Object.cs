@@ -416,11 +416,6 @@ namespace UnityEngine
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute
-    {
-    }
-
     // The engine's scene: what is live, in creation order, and the work left for the frame's end.
     internal static class Scene
     {
@@ -580,7 +575,7 @@ namespace UnityEngine
                 bool engine = t.Assembly == typeof(Scene).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly || (!engine && !f.IsPublic && !f.IsDefined(typeof(SerializeField))))
+                    if (f.IsNotSerialized || f.IsInitOnly || (!engine && !f.IsPublic))
                     {
                         continue;
                     }

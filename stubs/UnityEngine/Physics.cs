@@ -159,7 +159,6 @@ namespace UnityEngine
     public struct ContactPoint
     {
         public Vector3 point;
-        public Collider otherCollider;
     }
 
     // What the host hands to OnCollisionEnter: the other collider and where they touched.
@@ -171,7 +170,7 @@ namespace UnityEngine
         public Collision(Collider other, Vector3 point)
         {
             collider = other;
-            contacts = new[] { new ContactPoint { point = point, otherCollider = other } };
+            contacts = new[] { new ContactPoint { point = point } };
         }
 
         public GameObject gameObject { get { return collider.gameObject; } }
