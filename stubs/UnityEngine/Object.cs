@@ -353,7 +353,6 @@ namespace UnityEngine
         }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint(p); }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
@@ -474,8 +473,6 @@ namespace UnityEngine
             }
             return m;
         }
-
-        internal static bool Has(MonoBehaviour mb, string name) { return Find(mb.GetType(), name) != null; }
 
         // A message by name, private or public, with 0 or 1 argument; an exception is printed and the frame goes on.
         internal static void Call(MonoBehaviour mb, string name, object arg)
