@@ -16,6 +16,9 @@ public class HUDFPS : MonoBehaviour {
 	}
 	
 	void  Update () {
+		// A paused frame (time scale 0) adds nothing.
+		if(Time.timeScale == 0)
+			return;
 		timeleft  -= Time.deltaTime;		
 		// Adds the instantaneous fps; dividing by frames gives the mean over the interval, for
 		// example 30 frames at 60 fps gives 1800/30 = 60.

@@ -194,6 +194,7 @@ public class LevelSelectScreen : MonoBehaviour {
 					waves[0] = 0;
 					bars[0].GetComponent<TextMesh>().text = waves[0].ToString() + " / " + nrOfWaves[0].ToString();
 					medals[0] = 0;
+					medalsText[0].GetComponent<TextMesh>().text = medals[0].ToString();
 					PlayerPrefsX.SetIntArray("Waves", waves);
 					PlayerPrefsX.SetIntArray("Medals", medals);
 				}
@@ -204,6 +205,7 @@ public class LevelSelectScreen : MonoBehaviour {
 					waves[1] = 0;
 					medals[1] = 0;
 					bars[1].GetComponent<TextMesh>().text = waves[1].ToString() + " / " + nrOfWaves[1].ToString();
+					medalsText[1].GetComponent<TextMesh>().text = medals[1].ToString();
 					PlayerPrefsX.SetIntArray("Waves", waves);
 					PlayerPrefsX.SetIntArray("Medals", medals);
 				}
@@ -214,6 +216,7 @@ public class LevelSelectScreen : MonoBehaviour {
 					waves[2] = 0;
 					medals[2] = 0;
 					bars[2].GetComponent<TextMesh>().text = waves[2].ToString() + " / " + nrOfWaves[2].ToString();
+					medalsText[2].GetComponent<TextMesh>().text = medals[2].ToString();
 					PlayerPrefsX.SetIntArray("Waves", waves);
 					PlayerPrefsX.SetIntArray("Medals", medals);
 				}

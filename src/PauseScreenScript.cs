@@ -134,6 +134,7 @@ public class PauseScreenScript : MonoBehaviour {
 				// Time scale is set back to 1 to resume the game before the overlay destroys
 				// itself.
 				Time.timeScale = 1;
+				player.GetComponent<PlayerControlScript>().gamePaused = false;
 				
 				player.GetComponent<PlayerControlScript>().HideInterface(true);
 				

@@ -648,6 +648,7 @@ public class PlayerControlScript : MonoBehaviour
 					// A time scale of zero pauses physics and FixedUpdate, while Update still
 					// reads the Escape key to resume.
 					Time.timeScale = 0;
+					gamePaused = true;
 					Camera.main.fieldOfView = 60;
 					HideInterface(false);
 				}
@@ -662,6 +663,7 @@ public class PlayerControlScript : MonoBehaviour
 						if(Camera.main.GetComponent<ThirdPersonCamera>().cameraZoom)
 							Camera.main.fieldOfView = 30;
 						Time.timeScale = 1;
+						gamePaused = false;
 					}
 				}
 			}
@@ -733,6 +735,7 @@ public class PlayerControlScript : MonoBehaviour
 					anim.SetBool("ShootRight", false);
 					transform.LookAt(coverLookAtPosition.position);
 					anim.SetBool("CoverEnter", true);
+					SetGunDisplay();
 				}
 			}
 			
@@ -1002,18 +1005,17 @@ public class PlayerControlScript : MonoBehaviour
 			
 			if(gameDone)
 			{
-				//Game details google analytics
-				string ev = "Level:Level" + currentLevel;
-				GA.API.Design.NewEvent(ev);
-				
-				ev = "AverageFPS:" + Camera.main.GetComponent<HUDFPS>().averageFPS;
-				GA.API.Design.NewEvent(ev);
-				
-				
-				// The null check makes the unlock and save below run once, while this branch runs
-				// every FixedUpdate after the game ends.
+				// The null check makes the events, unlock and save below run once, while this
+				// branch runs every FixedUpdate after the game ends.
 				if(winScreen == null)
 				{
+					//Game details google analytics
+					string ev = "Level:Level" + currentLevel;
+					GA.API.Design.NewEvent(ev);
+					
+					ev = "AverageFPS:" + Camera.main.GetComponent<HUDFPS>().averageFPS;
+					GA.API.Design.NewEvent(ev);
+					
 					winScreen = Instantiate(Resources.Load("Interfaces/WinScreen")) as GameObject;
 					winScreen.transform.parent = Camera.main.transform;
 					winScreen.transform.localPosition = new Vector3(0,0,1);

@@ -19,14 +19,14 @@ public class WeaponRay : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// A shot creates a laser only if none exists, and the request is used up.
+		// A shot creates a laser if none exists, or keeps it up; the request is used up.
 		if(shoot){
 			if(laser == null){
 				laser = Instantiate(laserPrefab) as LineRenderer;
 				laser.SetWidth(0.05f, 0.05f);
-				rayTimer = 0;
-				shoot = false;
 			}
+			rayTimer = 0;
+			shoot = false;
 		} else if(rayTimer > 0.1f && laser != null){
 			rayTimer = 0;
 			Destroy(laser.gameObject);

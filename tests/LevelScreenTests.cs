@@ -23,20 +23,30 @@ public class LevelScreenTests
 	public void EscapePausesAndHidesTheInterfaceAndEscapeOrCloseResumes()
 	{
 		Level level = new Level();
+		GameObject target = PlayTests.Target(new Vector3(6, 1, 12));
 		level.WalkToCover();
+		level.ShootState();
+		Host.Run(2);
 		Pause();
 		Assert.NotNull(Scenes.Find("PauseScreen(Clone)"));
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(level.ui.activeSelf);
+		Host.Tap(target);
+		Host.Frame();
 		Pause();
 		Assert.Null(Scenes.Find("PauseScreen(Clone)"));
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(level.ui.activeSelf);
+		Host.Run(0.5f);
+		Assert.Equal(18, level.control.bulletsPerWeapon[0]);
 		Pause();
 		Scenes.Tap("CloseButton");
 		Assert.Null(Scenes.Find("PauseScreen(Clone)"));
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(level.ui.activeSelf);
+		Host.Tap(target);
+		Host.Run(0.5f);
+		Assert.True(level.control.bulletsPerWeapon[0] < 18);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -86,6 +96,10 @@ public class LevelScreenTests
 	{
 		Level level = new Level(1, 1);
 		Host.Frame();
+		Pause();
+		Host.Run(0.2f);
+		Pause();
+		Host.Run(0.6f);
 		PlayTests.Shot(PlayTests.Body(level, 0, 0));
 		Host.Run(0.5f);
 		Assert.Single(Host.Active(), o => o.name == "WinScreen(Clone)");
@@ -93,8 +107,9 @@ public class LevelScreenTests
 		Assert.Equal(new[] { 0, 1, 0 }, PlayerPrefsX.GetIntArray("Levels"));
 		Assert.Equal(new[] { 1, 0, 0 }, PlayerPrefsX.GetIntArray("LevelsFinished"));
 		Assert.Equal(new[] { 19, 0, 0 }, PlayerPrefsX.GetIntArray("Waves"));
-		Assert.Contains("GA: GA_Design {event_id=Level:Level1}", Host.Lines);
-		Assert.Contains(Host.Lines, l => l.StartsWith("GA: GA_Design {event_id=AverageFPS:"));
+		Assert.Single(Host.Lines, "GA: GA_Design {event_id=Level:Level1}");
+		string fps = Assert.Single(Host.Lines, l => l.StartsWith("GA: GA_Design {event_id=AverageFPS:"));
+		Assert.InRange(float.Parse(fps.Split(':')[2].TrimEnd('}')), 29, 31);
 		LoadsThroughTheLoadingScreen(level, "MenuButton", "TitleScreen");
 	}
 

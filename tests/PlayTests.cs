@@ -22,7 +22,7 @@ public class PlayTests
 		return level.bots[wave].transform.GetChild(bot).Find("BodyCollider").gameObject;
 	}
 
-	static GameObject Target(Vector3 position)
+	internal static GameObject Target(Vector3 position)
 	{
 		GameObject target = Level.Part("Target", null, position);
 		target.AddComponent<BoxCollider>().size = new Vector3(2, 2, 1);
@@ -39,9 +39,12 @@ public class PlayTests
 		Assert.Equal(1f, level.anim.GetFloat("Speed"));
 		Assert.False(level.bots[0].activeSelf);
 		Assert.True(level.bots[1].activeSelf);
+		Assert.False(level.bulletsHolder.activeSelf || level.magazines.activeSelf);
+		Host.Pointer(Camera.main.WorldToScreenPoint(Body(level, 1, 0).transform.position));
 		level.player.transform.position = level.waves[1].transform.Find("PlayerPosition").position;
 		Host.Run(0.05f);
 		Assert.False(level.control.moving);
+		Assert.True(level.bulletsHolder.activeSelf && level.magazines.activeSelf);
 		Assert.True(level.anim.GetBool("CoverEnter"));
 		level.State("CoverIdle");
 		GameObject second = Body(level, 1, 1);
@@ -106,6 +109,8 @@ public class PlayTests
 		Assert.Equal(6, shots.Count);
 		Assert.InRange(shots[1] - shots[0], 0.09f, 0.14f);
 		Assert.InRange(shots[3] - shots[2], 0.55f, 0.7f);
+		Host.Run(0.3f);
+		Assert.Null(Scenes.Find("Laser(Clone)"));
 		Assert.Equal(6, level.control.bulletsPerMagazine[0]);
 		Assert.Equal("1", level.magazineText.GetComponent<TextMesh>().text);
 		Assert.Null(Scenes.Find("LostScreen(Clone)"));

@@ -167,6 +167,7 @@ public class ScreenTests
 		Scenes.Tap("Level1RestartButton");
 		Assert.Null(Scenes.Find("Level1RestartButton"));
 		Assert.Equal("0 / 19", Scenes.Find("Level1Waves").GetComponent<TextMesh>().text);
+		Assert.Equal("0", Scenes.Find("Level1Medals").GetComponent<TextMesh>().text);
 		Assert.Equal(new[] { 0, 5, 0 }, PlayerPrefsX.GetIntArray("Waves"));
 		Assert.Equal(new[] { 0, 2, 0 }, PlayerPrefsX.GetIntArray("Medals"));
 		Assert.Empty(Host.Errors);
@@ -205,6 +206,8 @@ public class ScreenTests
 		Scenes.First();
 		Host.Run(10.2f);
 		Host.Frame();
+		Program.Command("tap FacebookButton");
+		Assert.Contains("OpenURL https://www.facebook.com/example.studio", Host.Lines);
 		Program.Command("tap OptionsButton");
 		Program.Command("tap MusicButton");
 		Program.Command("look");

@@ -170,29 +170,31 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void LinksOpenTheirPagesOnAReleaseOverThem()
+	public void LinksOnTheTitlePauseWinAndLostScreensOpenTheirPagesOnAReleaseOverThem()
 	{
-		Cam();
-		GameObject logo = Button("Logo", "logo", -2), more = Button("MoreGames", "moreGames", 0), fb = Button("FbButton", "facebookButton", 2);
-		logo.AddComponent<LogoScript>();
-		MoreGamesScript games = more.AddComponent<MoreGamesScript>();
-		fb.AddComponent<FbButton>();
-		new GameObject("FB");
-		Host.Frame();
-		string site = "OpenURL http://www.cynenor.com/?utm_source=&utm_medium=", tail = "&utm_campaign=total-commando";
-		Assert.Equal(new[] { site + "logo" + tail, "GA: GA_Design {event_id=Logo}" }, Release(logo));
-		Assert.Equal(new[] { "OpenURL https://www.facebook.com/example.studio", "GA: GA_Design {event_id=Facebook}" }, Release(fb));
-		string[] pages = { "title", "titleScreen", "game", "InGame", "win", "WinScreen", "lost", "LostScreen" };
-		for (int i = 0; i < pages.Length; i += 2)
-		{
-			games.moreGames = pages[i];
-			Assert.Equal(new[] { site + "more-games-" + pages[i + 1] + tail, "GA: GA_Design {event_id=MoreGames:Title}" }, Release(more));
-		}
-		games.moreGames = "other";
-		Assert.Empty(Release(more));
-		games.moreGames = "title";
-		Assert.Empty(Release(Level.Part("Away", null, new Vector3(0, 3, 5))));
+		Scenes.Title();
+		Assert.Equal(new[] { "OpenURL https://www.facebook.com/example.studio", "GA: GA_Design {event_id=Facebook}" }, Links(Scenes.Find("FacebookButton")));
+		OpensPage("Logo", "logo", "Logo");
+		OpensPage("MoreGamesButton", "more-games-titleScreen", "MoreGames:Title");
+		Assert.Empty(Links(Level.Part("Away", null, new Vector3(-1.8f, 1, 2))));
 		Assert.Empty(Host.Errors);
+		new Level(1, 1);
+		Host.Frame();
+		Host.Key(KeyCode.Escape);
+		Host.Frame();
+		OpensPage("MoreGamesButton", "more-games-InGame", "MoreGames:Title");
+		Host.Key(KeyCode.Escape);
+		Host.Frame();
+		PlayTests.Shot(Scenes.Find("BodyCollider"));
+		Host.Run(0.1f);
+		OpensPage("MoreGamesButton", "more-games-WinScreen", "MoreGames:Title");
+		Assert.Empty(Host.Errors);
+		Level level = new Level();
+		Host.Frame();
+		PlayTests.Shot(level.player, true, 100);
+		Host.Run(0.1f);
+		OpensPage("MoreGamesButton", "more-games-LostScreen", "MoreGames:Title");
+		Scenes.NoErrorsButTheLostScreens();
 	}
 
 	[Fact]
@@ -414,12 +416,21 @@ public class ServiceTests
 		return button;
 	}
 
-	static string[] Release(GameObject over)
+	// The pages and design events a release over `over` opens.
+	static string[] Links(GameObject over)
 	{
 		Host.Lines.Clear();
 		Host.Tap(over);
 		Host.Frame();
-		return Host.Lines.ToArray();
+		return Host.Lines.Where(l => l.StartsWith("OpenURL") || l.StartsWith("GA: GA_Design")).ToArray();
+	}
+
+	static void OpensPage(string button, string medium, string designEvent)
+	{
+		string[] links = Links(Scenes.Find(button));
+		Assert.Equal(2, links.Length);
+		Assert.Contains("&utm_medium=" + medium + "&", links[0]);
+		Assert.Equal("GA: GA_Design {event_id=" + designEvent + "}", links[1]);
 	}
 
 	static MeshRenderer Piece(GameObject parent, Vector3 at, Material material)

@@ -25,7 +25,8 @@ public static class Interfaces {
 	/// <summary>
 	/// The title menu. The scene puts it at (0, 0, 1) before the camera and the level select's
 	/// Escape at the camera itself (local (0, 0, 0)), so the buttons sit one unit further in:
-	/// at depth 2 or 1, in the lower part of the screen, below the options screen's buttons.
+	/// at depth 2 or 1, in the lower part of the screen, below the options screen's buttons; the
+	/// logo and the more-games button sit between the two rows. FB holds the facebook link.
 	/// </summary>
 	[Asset("Interfaces/TitlePrefab")]
 	public static GameObject TitlePrefab () {
@@ -35,6 +36,9 @@ public static class Interfaces {
 		Button("OptionsButton", "optionsButton", title, new Vector3(-0.6f, -0.4f, 1), 0.3f, 0.2f, "Interfaces/optionsUp");
 		Button("PlayButton", "playButton", title, new Vector3(0, -0.4f, 1), 0.3f, 0.2f, "Interfaces/playUp");
 		Button("FacebookButton", "facebookButton", title, new Vector3(0.6f, -0.4f, 1), 0.3f, 0.2f, "Interfaces/facebookUp");
+		Part("FB", title, Vector3.zero).AddComponent<FbButton>();
+		Button("Logo", "logo", title, new Vector3(-0.6f, 0.05f, 1), 0.3f, 0.2f, Sprites.Blank("logo")).AddComponent<LogoScript>();
+		MoreGames(title, new Vector3(0.6f, 0.05f, 1), "title");
 		return title;
 	}
 
@@ -108,6 +112,7 @@ public static class Interfaces {
 		script.menuButton = Button("MenuButton", "menuButton", container, new Vector3(-0.25f, -0.25f, 0), 0.3f, 0.2f, "Interfaces/menuUp");
 		script.optionsButton = Button("OptionsButton", "optionsButton", container, new Vector3(0.25f, -0.25f, 0), 0.3f, 0.2f, "Interfaces/optionsUp");
 		script.closeButton = Button("CloseButton", "closeButton", container, new Vector3(0.85f, 0.42f, 0), 0.2f, 0.2f, "Interfaces/closeUp");
+		MoreGames(container, new Vector3(-0.85f, 0.42f, 0), "game");
 		return pause;
 	}
 
@@ -134,6 +139,7 @@ public static class Interfaces {
 		win.AddComponent<WinScreenScript>();
 
 		Button("MenuButton", "menuButton", win, new Vector3(0, -0.25f, 0), 0.3f, 0.2f, "Interfaces/menuUp");
+		MoreGames(win, new Vector3(-0.85f, 0.42f, 0), "win");
 		return win;
 	}
 
@@ -147,7 +153,18 @@ public static class Interfaces {
 
 		script.restartButton = Button("RestartButton", "restartButton", lost, new Vector3(-0.25f, -0.25f, 0), 0.3f, 0.2f, "Interfaces/restartUp");
 		script.menuButton = Button("MenuButton", "menuButton", lost, new Vector3(0.25f, -0.25f, 0), 0.3f, 0.2f, "Interfaces/menuUp");
+		MoreGames(lost, new Vector3(-0.85f, 0.42f, 0), "lost");
 		return lost;
+	}
+
+	/// <summary>
+	/// A screen's more-games button; page picks the link it opens.
+	/// </summary>
+	static void MoreGames (GameObject parent, Vector3 localPosition, string page) {
+		MoreGamesScript script = Button("MoreGamesButton", "moreGames", parent, localPosition, 0.3f, 0.2f, Sprites.Blank("moreGamesUp")).AddComponent<MoreGamesScript>();
+		script.onUp = script.GetComponent<SpriteRenderer>().sprite;
+		script.onDown = Sprites.Blank("moreGamesDown");
+		script.moreGames = page;
 	}
 
 	/// <summary>
