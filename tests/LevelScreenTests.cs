@@ -3,7 +3,7 @@ using Xunit;
 
 public class LevelScreenTests
 {
-	static void Pause()
+	internal static void Pause()
 	{
 		Host.Key(KeyCode.Escape);
 		Host.Frame();

@@ -180,11 +180,9 @@ public class ServiceTests
 		Assert.Empty(Host.Errors);
 		new Level(1, 1);
 		Host.Frame();
-		Host.Key(KeyCode.Escape);
-		Host.Frame();
+		LevelScreenTests.Pause();
 		OpensPage("MoreGamesButton", "more-games-InGame", "MoreGames:Title");
-		Host.Key(KeyCode.Escape);
-		Host.Frame();
+		LevelScreenTests.Pause();
 		PlayTests.Shot(Scenes.Find("BodyCollider"));
 		Host.Run(0.1f);
 		OpensPage("MoreGamesButton", "more-games-WinScreen", "MoreGames:Title");
