@@ -28,8 +28,8 @@ public class AdvertisementManager : MonoBehaviour
 		bool flag = Application.internetReachability != NetworkReachability.NotReachable;
 		if (flag)
 		{
-			// wifiActive is only ever set to true, never cleared, so once any full-screen ad finds
-			// a connection the offline picture stays hidden afterwards.
+			// wifiActive is cleared again when the ad closes, so a later offline ad shows the
+			// offline picture.
 			this.wifiActive = true;
 		}
 		this.showFullScreenAdd = true;
@@ -111,9 +111,16 @@ public class AdvertisementManager : MonoBehaviour
 		// from zero; timeScale is restored last.
 		this.canBeClosed = false;
 		this.showFullScreenAdd = false;
-		// Both references are used without null checks, unlike in Start and ShowFullScreenAdd.
-		this.blackBgRef.SetActive(false);
-		this.closeButtonRef.SetActive(false);
+		// Both objects are optional, as in Start and ShowFullScreenAdd.
+		if (this.blackBgRef != null)
+		{
+			this.blackBgRef.SetActive(false);
+		}
+		if (this.closeButtonRef != null)
+		{
+			this.closeButtonRef.SetActive(false);
+		}
+		this.wifiActive = false;
 		this.currentTime = 0f;
 		this.progress = 0f;
 		AdmobAd.Instance().DestroyBannerAd();
@@ -132,7 +139,10 @@ public class AdvertisementManager : MonoBehaviour
 
 	private void EnebleCloseButton()
 	{
-		this.closeButtonRef.SetActive(true);
+		if (this.closeButtonRef != null)
+		{
+			this.closeButtonRef.SetActive(true);
+		}
 	}
 
 	public void ShowInterstitialAdd()

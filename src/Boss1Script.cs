@@ -91,12 +91,11 @@ public class Boss1Script : MonoBehaviour {
         {
             shootAt = player.transform.FindChild("PlayerMiddle").gameObject.transform.position;
 
-            // The field itself is negated, so the flipped sign is kept until a later burst changes
-            // it.
+            // Half the bursts aim off to the negative side, the others to the positive side.
             float randomizeShootAtRight = Random.Range(0f, 1f);
             if(randomizeShootAtRight < 0.5f)
             {
-                shootRangeError = -shootRangeError;
+                shootRangeError = -Mathf.Abs(shootRangeError);
             }
             else if (shootRangeError < 0)
             {
@@ -146,10 +145,14 @@ public class Boss1Script : MonoBehaviour {
             }
             else
             {
-                // Setting currentBullet to 0 makes the next call pick a fresh aim point and begin
-                // a new burst.
-                timeBetweenFireRateTemp = 0;
-                currentBullet = 0;
+                // After the pause of timeBetweenFireRate, setting currentBullet to 0 makes the next
+                // call pick a fresh aim point and begin a new burst.
+                timeBetweenFireRateTemp += Time.deltaTime;
+                if (timeBetweenFireRateTemp > timeBetweenFireRate)
+                {
+                    timeBetweenFireRateTemp = 0;
+                    currentBullet = 0;
+                }
             }
         
     }

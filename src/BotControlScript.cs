@@ -347,6 +347,7 @@ public class BotControlScript : MonoBehaviour {
                 }
                 else
                 {
+                    anim.SetBool("BotShootKnee", false);
                     timeBetweenFireRateTemp = 0;
                     botIsCovered = false;
                     currentBullet = 0;
@@ -367,6 +368,7 @@ public class BotControlScript : MonoBehaviour {
                 }
                 else
                 {
+                    anim.SetBool("BotShoot", false);
                     timeBetweenFireRateTemp = 0;
                     botIsCovered = false;
                     currentBullet = 0;
@@ -386,7 +388,7 @@ public class BotControlScript : MonoBehaviour {
 
                 if(randomPlusMinus < 0.5) //turn shootRangeError negative
                 {
-                    shootRangeError = -shootRangeError;
+                    shootRangeError = -Mathf.Abs(shootRangeError);
                 }
                 else if(shootRangeError < 0)
                 {
@@ -494,9 +496,9 @@ public class BotControlScript : MonoBehaviour {
             {
                 MoveBotToWayPoint();
             }
-            else
+            else if (!botIsStatic)
             {
-                // A bot that neither sees the player nor patrols still heads to cover.
+                // A moving bot that neither sees the player nor patrols still heads to cover.
                 RunToCover();
             }
 

@@ -181,7 +181,9 @@ public class LevelSelectScreen : MonoBehaviour {
 					redSprites[1].GetComponent<SpriteRenderer>().color = redSpriteInitColor;
 				}
 				break;
-
+			default:
+				selectedLevel = 0;
+				break;
 			}
 
 			// Restarting clears the waves and medals of that level and saves both arrays right

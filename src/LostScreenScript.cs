@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Defeat screen with menu and restart buttons, driven by a raycast from the first touch.
+/// Defeat screen with menu and restart buttons, driven by a raycast from the pointer.
 /// </summary>
 public class LostScreenScript : MonoBehaviour {
 
@@ -56,7 +56,7 @@ public class LostScreenScript : MonoBehaviour {
 	void Update () {
 		
 		//Raycast para saber si se pulsa menu o reiniciar
-		Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
+		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		
 		RaycastHit hit;
 		if (Physics.Raycast(ray, out hit)){
@@ -68,6 +68,7 @@ public class LostScreenScript : MonoBehaviour {
 			}else
 			{
 				menuHit = false;
+				menuButton.GetComponent<SpriteRenderer>().sprite = menuButtonUp;
 			}
 			
 			//Check if the object that has been hit is the restart button
@@ -77,6 +78,7 @@ public class LostScreenScript : MonoBehaviour {
 			}else
 			{
 				restartHit = false;
+				restartButton.GetComponent<SpriteRenderer>().sprite = restartUp;
 			}
 			
 			//Si se pulsa el boton de menu y fullscreen interactivado
@@ -101,8 +103,6 @@ public class LostScreenScript : MonoBehaviour {
 		{
 			menuHit = false;
 			restartHit = false;
-			// Button sprites only go back to their up state when the ray misses everything, not
-			// when it hits some other object.
 			menuButton.GetComponent<SpriteRenderer>().sprite = menuButtonUp;
 			restartButton.GetComponent<SpriteRenderer>().sprite = restartUp;
 		}

@@ -81,9 +81,7 @@ public class MoveScopeButton : MonoBehaviour {
 		{
 			rotationY = Camera.main.transform.localEulerAngles.x - Input.GetAxis("Mouse Y") * sensitivityY/senzAxes;
 				
-			// In the vertical-only case the yaw comes from this object's transform, not from the
-			// camera.
-			Camera.main.transform.localEulerAngles = new Vector3(rotationY, transform.localEulerAngles.y, 0);
+			Camera.main.transform.localEulerAngles = new Vector3(rotationY, Camera.main.transform.localEulerAngles.y, 0);
 		}
 	}
 	

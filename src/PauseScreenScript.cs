@@ -74,6 +74,7 @@ public class PauseScreenScript : MonoBehaviour {
 			}else
 			{
 				menuHit = false;
+				menuButton.GetComponent<SpriteRenderer>().sprite = menuUp;
 			}
 			
 			//Check if the object that has been hit is the options button
@@ -83,6 +84,7 @@ public class PauseScreenScript : MonoBehaviour {
 			}else
 			{
 				optionsHit = false;
+				optionsButton.GetComponent<SpriteRenderer>().sprite = optionsUp;
 			}
 			
 			//Check if the object that has been hit is the close button
@@ -92,6 +94,7 @@ public class PauseScreenScript : MonoBehaviour {
 			}else
 			{
 				closeHit = false;
+				closeButton.GetComponent<SpriteRenderer>().sprite = closeUp;
 			}
 			
 			//Si se pulsa el boton de menu y fullscreen interactivado
@@ -148,8 +151,6 @@ public class PauseScreenScript : MonoBehaviour {
 			menuHit = false;
 			optionsHit = false;
 			closeHit = false;
-			// Button sprites only go back to their up state when the ray misses everything, not
-			// when it hits some other object.
 			optionsButton.GetComponent<SpriteRenderer>().sprite = optionsUp;
 			menuButton.GetComponent<SpriteRenderer>().sprite = menuUp;
 			closeButton.GetComponent<SpriteRenderer>().sprite = closeUp;

@@ -94,8 +94,11 @@ public class ThirdPersonCamera : MonoBehaviour {
                     transform.forward = Vector3.Lerp(transform.forward, newPos.forward, Time.deltaTime * smooth);
                 }
                 camera.fieldOfView = initFiedlOfView;
-                gunScope.transform.localScale = new Vector3(gunScopeInitScale, gunScopeInitScale, gunScopeInitScale);
-                gunScope.SetActive(false);
+                if (gunScope != null)
+                {
+                    gunScope.transform.localScale = new Vector3(gunScopeInitScale, gunScopeInitScale, gunScopeInitScale);
+                    gunScope.SetActive(false);
+                }
                 interfataLeft.transform.localScale = new Vector3(interfataInitScaleX, interfataInitScaleX, interfataInitScaleX);
 				interfataRight.transform.localScale = new Vector3(interfataInitScaleX, interfataInitScaleX, interfataInitScaleX);
 				shootButton.SetActive(false);
@@ -163,7 +166,10 @@ public class ThirdPersonCamera : MonoBehaviour {
 			closeScopeButton.SetActive(false);
 			scopeButton.SetActive(false);
 			grenadeButton.SetActive(false);
-            gunScope.SetActive(false);
+            if (gunScope != null)
+            {
+                gunScope.SetActive(false);
+            }
 
             Camera.main.fieldOfView = 60;
             transform.LookAt(player.transform.position);

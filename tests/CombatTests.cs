@@ -199,6 +199,22 @@ public class CombatTests
 	}
 
 	[Fact]
+	public void StaticBotFiresOnlyOnceThePlayerIsInRange()
+	{
+		InCover();
+		BotControlScript bot = Bot(new Vector3(0, 0, 30), 10);
+		bot.botIsStatic = true;
+		Host.Frame();
+		bot.anim.Play("Base Layer.Shoot");
+		Host.Run(0.5f);
+		Assert.Equal(0, Count("Bullet1(Clone)"));
+		bot.transform.position = new Vector3(0, 0, 8);
+		Host.Run(0.5f);
+		Assert.True(Count("Bullet1(Clone)") > 0);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void BossFiresBurstsInRangeAndDiesOfBulletsEndingTheGame()
 	{
 		Level level = InCover();
@@ -209,6 +225,7 @@ public class CombatTests
 		boss.health = 100;
 		boss.weaponsFireRate = 10;
 		boss.bulletsPerRate = 3;
+		boss.timeBetweenFireRate = 1;
 		boss.damagePerBullet = 5;
 		boss.projectileSpeed = 100;
 		boss.rangePlayerDistance = 30;
@@ -221,6 +238,10 @@ public class CombatTests
 		Vector3 toPlayer = (level.player.transform.position + Vector3.up - boss.spawnPoint.transform.position).normalized;
 		Assert.All(bullets, b => Assert.True(Vector3.Dot(b.rigidbody.velocity.normalized, toPlayer) > 0.99f));
 		Assert.Equal(5, bullets[0].GetComponent<BulletScript>().damagePerBullet);
+		Host.Run(0.8f);
+		Assert.Equal(3, Count("Bullet1(Clone)"));
+		Host.Run(0.5f);
+		Assert.True(Count("Bullet1(Clone)") > 3);
 
 		GameObject shot = Shot(60);
 		Level.Touch(go, shot);
@@ -410,6 +431,20 @@ public class CombatTests
 		Assert.False(level.scopeButton.activeSelf || level.grenadeButton.activeSelf || level.shootScopeButton.activeSelf || level.closeScopeButton.activeSelf || level.view.gunScope.activeSelf);
 		Vector3 toPlayer = level.player.transform.position - level.cam.transform.position;
 		Assert.True(Vector3.Dot(level.cam.transform.forward, toPlayer.normalized) > 0.99f);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void CameraWithoutAScopeFollowsTheWaveAndTheGameEnd()
+	{
+		Level level = new Level();
+		level.view.gunScope = null;
+		level.WalkToCover();
+		Host.Run(3);
+		Assert.True(Vector3.Distance(level.waves[0].transform.Find("CameraPosition").position, level.cam.transform.position) < 0.01f);
+		level.control.gameDone = true;
+		Host.Run(0.1f);
+		Assert.False(level.scopeButton.activeSelf);
 		Assert.Empty(Host.Errors);
 	}
 }

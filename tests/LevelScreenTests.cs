@@ -16,7 +16,7 @@ public class LevelScreenTests
 		Assert.Empty(level.built);
 		Host.Run(0.5f);
 		Assert.Equal(new[] { scene }, level.built);
-		Scenes.NoErrorsButTheLostScreens();
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]

@@ -120,7 +120,7 @@ public class PlayTests
 		Assert.True(level.control.gameOver);
 		Assert.False(level.playerMesh.activeSelf);
 		Assert.NotNull(Scenes.Find("LostScreen(Clone)"));
-		Scenes.NoErrorsButTheLostScreens();
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]

@@ -26,13 +26,6 @@ public static class Scenes
 		Host.Frame();
 	}
 
-	// No script failed, but for the lost screen's: it reads the first touch every frame, and with
-	// no touch Input.GetTouch throws, as in Unity.
-	public static void NoErrorsButTheLostScreens()
-	{
-		Assert.All(Host.Errors, e => Assert.Contains("LostScreenScript.Update", e.StackTrace));
-	}
-
 	public static GameObject Find(string name) { return GameObject.Find(name); }
 
 	public static string Sprite(string name) { return Find(name).GetComponent<SpriteRenderer>().sprite.name; }

@@ -164,8 +164,10 @@ public class ScreenTests
 		Assert.Equal("3", Scenes.Find("Level1Medals").GetComponent<TextMesh>().text);
 		Assert.Equal("2", Scenes.Find("Level2Medals").GetComponent<TextMesh>().text);
 		Assert.Null(Scenes.Find("Level2RestartButton"));
+		Scenes.Tap("Level1Button");
 		Scenes.Tap("Level1RestartButton");
 		Assert.Null(Scenes.Find("Level1RestartButton"));
+		Assert.Null(Scenes.Find("LoadingScreen(Clone)"));
 		Assert.Equal("0 / 19", Scenes.Find("Level1Waves").GetComponent<TextMesh>().text);
 		Assert.Equal("0", Scenes.Find("Level1Medals").GetComponent<TextMesh>().text);
 		Assert.Equal(new[] { 0, 5, 0 }, PlayerPrefsX.GetIntArray("Waves"));

@@ -130,6 +130,24 @@ public class ServiceTests
 	}
 
 	[Fact]
+	public void FullScreenAdWithoutItsBackgroundOrCloseObjectStillClosesAndRestoresTime()
+	{
+		Cam();
+		GameObject hit = Level.Part("CloseButton", null, new Vector3(0, 0, 5));
+		hit.AddComponent<BoxCollider>();
+		AdvertisementManager ads = new GameObject("AdvertisementManager").AddComponent<AdvertisementManager>();
+		ads.loadingTime = 1;
+		Host.Frame();
+		Host.Click(new Vector2(10, 110));
+		Host.Run(1.2f);
+		Host.Tap(hit);
+		Host.Frame();
+		Assert.False(ads.showFullScreenAdd);
+		Assert.Equal(1, Time.timeScale);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void AdButtonsShowABannerCloseAdsAndShowAnInterstitial()
 	{
 		Cam();
@@ -192,7 +210,7 @@ public class ServiceTests
 		PlayTests.Shot(level.player, true, 100);
 		Host.Run(0.1f);
 		OpensPage("MoreGamesButton", "more-games-LostScreen", "MoreGames:Title");
-		Scenes.NoErrorsButTheLostScreens();
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
