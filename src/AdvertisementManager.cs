@@ -7,7 +7,7 @@ public class AdvertisementManager : MonoBehaviour
 	{
 		// The bar is a twentieth of the screen height, e.g. 1080 pixels gives 54; it is drawn 20
 		// pixels above the bottom edge.
-		this.barHeight = (float)(Screen.height / 20);
+		this.barHeight = Screen.height / 20;
 		if (GameObject.Find("BlackBg"))
 		{
 			this.blackBgRef = GameObject.Find("BlackBg");
@@ -25,16 +25,14 @@ public class AdvertisementManager : MonoBehaviour
 	public void ShowFullScreenAdd()
 	{
 
-		bool flag = Application.internetReachability != NetworkReachability.NotReachable;
-		if (flag)
+		if (Application.internetReachability != NetworkReachability.NotReachable)
 		{
 			// wifiActive is cleared again when the ad closes, so a later offline ad shows the
 			// offline picture.
 			this.wifiActive = true;
 		}
 		this.showFullScreenAdd = true;
-		bool flag2 = this.blackBgRef != null;
-		if (flag2)
+		if (this.blackBgRef != null)
 		{
 			this.blackBgRef.SetActive(true);
 		}
@@ -43,18 +41,15 @@ public class AdvertisementManager : MonoBehaviour
 
 	private void Update()
 	{
-		bool flag = this.showFullScreenAdd;
-		if (flag)
+		if (this.showFullScreenAdd)
 		{
-			bool flag2 = !this.canBeClosed;
-			if (flag2)
+			if (!this.canBeClosed)
 			{
 				Camera.main.fieldOfView = 60f;
 				// Near-zero rather than zero, so deltaTime still carries the real frame time that
 				// the timer reads back.
 				Time.timeScale = 0.0001f;
-				bool flag3 = Time.deltaTime < 0.01f;
-				if (flag3)
+				if (Time.deltaTime < 0.01f)
 				{
 					// Time.timeScale is 0.0001 here, so scaling deltaTime by 10000 brings it back
 					// to roughly real seconds; frames with deltaTime of 0.01 or more add nothing,
@@ -67,8 +62,7 @@ public class AdvertisementManager : MonoBehaviour
 				this.progress = this.currentTime / this.loadingTime;
 				// Once the time is up, the timer stops and progress is clamped to 1 so the bar
 				// never overshoots its width.
-				bool flag4 = this.currentTime > this.loadingTime;
-				if (flag4)
+				if (this.currentTime > this.loadingTime)
 				{
 					this.canBeClosed = true;
 					this.progress = 1f;
@@ -77,23 +71,19 @@ public class AdvertisementManager : MonoBehaviour
 			}
 			else
 			{
-				bool flag5 = Input.touchCount > 0;
-				if (flag5)
+				if (Input.touchCount > 0)
 				{
 					Touch touch = Input.GetTouch(0);
 					RaycastHit raycastHit;
 					Ray ray = Camera.main.camera.ScreenPointToRay(touch.position);
-					bool flag6 = Physics.Raycast(ray, out raycastHit);
-					if (flag6)
+					if (Physics.Raycast(ray, out raycastHit))
 					{
-						bool flag7 = touch.phase == TouchPhase.Ended;
-						if (flag7)
+						if (touch.phase == TouchPhase.Ended)
 						{
 							Debug.Log(raycastHit.collider.name);
 							// The close hit is matched by collider name, so the 3D close object
 							// must carry a collider named exactly "CloseButton".
-							bool flag8 = raycastHit.collider.name == "CloseButton";
-							if (flag8)
+							if (raycastHit.collider.name == "CloseButton")
 							{
 								Debug.Log("close");
 								this.CloseFullScreenAds();
@@ -134,7 +124,7 @@ public class AdvertisementManager : MonoBehaviour
 
 	public void ShowBannerAdd(AdmobAd.BannerAdType bannerType, AdmobAd.AdLayout position, int offsetX, int offsetY)
 	{
-		AdmobAd.Instance().LoadBannerAd(bannerType, position, new Vector2((float)offsetX, (float)offsetY), false);
+		AdmobAd.Instance().LoadBannerAd(bannerType, position, new Vector2(offsetX, offsetY), false);
 	}
 
 	private void EnebleCloseButton()
@@ -152,57 +142,47 @@ public class AdvertisementManager : MonoBehaviour
 
 	private void OnGUI()
 	{
-		bool showGuiButtons = this.showGuiButtons;
-		if (showGuiButtons)
+		if (this.showGuiButtons)
 		{
-			bool flag = GUI.Button(new Rect(0f, 100f, this._buttonWidth, this._buttonHeight), "Show Full Screen Add");
-			if (flag)
+			if (GUI.Button(new Rect(0f, 100f, this._buttonWidth, this._buttonHeight), "Show Full Screen Add"))
 			{
 				this.ShowFullScreenAdd();
 			}
-			bool flag2 = GUI.Button(new Rect(this._buttonWidth, 100f, this._buttonWidth, this._buttonHeight), "Show Banner Ads");
-			if (flag2)
+			if (GUI.Button(new Rect(this._buttonWidth, 100f, this._buttonWidth, this._buttonHeight), "Show Banner Ads"))
 			{
 				this.ShowBannerAdd(AdmobAd.BannerAdType.BANNER, AdmobAd.AdLayout.TopCenter, 0, 10);
 			}
-			bool flag3 = GUI.Button(new Rect(2f * this._buttonWidth, 100f, this._buttonWidth, this._buttonHeight), "Close ads");
-			if (flag3)
+			if (GUI.Button(new Rect(2f * this._buttonWidth, 100f, this._buttonWidth, this._buttonHeight), "Close ads"))
 			{
 				AdvertisementManager.CloseBannerAds();
 			}
-			bool flag4 = GUI.Button(new Rect(0f, 200f, this._buttonWidth, this._buttonHeight), "Show Interstitial");
-			if (flag4)
+			if (GUI.Button(new Rect(0f, 200f, this._buttonWidth, this._buttonHeight), "Show Interstitial"))
 			{
 				this.ShowInterstitialAdd();
 			}
 		}
-		bool showFullScreenAdd = this.showFullScreenAdd;
-		if (showFullScreenAdd)
+		if (this.showFullScreenAdd)
 		{
 			// Scales the 300x250 offline picture by screen density against a 160 dpi baseline,
 			// e.g. 320 dpi gives 600x500 pixels, centred on screen.
-			float num = Screen.dpi / 160f;
+			float densityScale = Screen.dpi / 160f;
 
-			bool flag5 = !this.wifiActive;
-			if (flag5)
+			if (!this.wifiActive)
 			{
-				Rect position = new Rect((float)(Screen.width / 2) - 150f * num, (float)(Screen.height / 2) - 125f * num, 300f * num, 250f * num);
+				Rect position = new Rect(Screen.width / 2 - 150f * densityScale, Screen.height / 2 - 125f * densityScale, 300f * densityScale, 250f * densityScale);
 				GUI.DrawTexture(position, this.NoInternetPicture);
-				bool flag6 = Input.touchCount > 0;
-				if (flag6)
+				if (Input.touchCount > 0)
 				{
-					bool flag7 = Input.GetTouch(0).phase == TouchPhase.Began;
-					if (flag7)
+					if (Input.GetTouch(0).phase == TouchPhase.Began)
 					{
-						bool flag8 = position.Contains(Input.GetTouch(0).position);
-						if (flag8)
+						if (position.Contains(Input.GetTouch(0).position))
 						{
 							Debug.Log("CLICK");
 						}
 					}
 				}
 			}
-			this.DrawProgress(new Vector2((float)(Screen.width / 2) - this.barWidth / 2f, (float)Screen.height - (20f + this.barHeight)), new Vector2(this.barWidth, this.barHeight), this.progress);
+			this.DrawProgress(new Vector2(Screen.width / 2 - this.barWidth / 2f, Screen.height - (20f + this.barHeight)), new Vector2(this.barWidth, this.barHeight), this.progress);
 		}
 	}
 
@@ -249,7 +229,7 @@ public class AdvertisementManager : MonoBehaviour
 	/// <summary>
 	/// The three top test buttons share the shorter screen side less 40 pixels.
 	/// </summary>
-	private float _buttonWidth = (float)(Mathf.Min(Screen.height, Screen.width) - 40) / 3f;
+	private float _buttonWidth = (Mathf.Min(Screen.height, Screen.width) - 40) / 3f;
 
 	private float _buttonHeight = 60f;
 
