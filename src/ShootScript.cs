@@ -299,11 +299,10 @@ public class ShootScript : MonoBehaviour {
 			}
 		}
 
-		// Used as a layer mask, not a distance: 256 is bit 8, so only colliders on layer 8 count
-		// as grenade ground.
-		int distance = 256;
+		// 256 is bit 8, so only colliders on layer 8 count as grenade ground.
+		int grenadeGroundMask = 256;
 		//Joga a granada quando clica no plano da pista.
-		if(Physics.Raycast(ray, out hit, Mathf.Infinity, distance) && !isThrowingGrenade && Input.GetButtonUp("Fire1")){
+		if(Physics.Raycast(ray, out hit, Mathf.Infinity, grenadeGroundMask) && !isThrowingGrenade && Input.GetButtonUp("Fire1")){
 			// Setting this flag at once keeps further taps from starting a second throw before the
 			// current one is released.
 			isThrowingGrenade = true;
