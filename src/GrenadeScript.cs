@@ -70,12 +70,12 @@ public class GrenadeScript : MonoBehaviour {
 		colliders = Physics.OverlapSphere(explosionPos, radius);
 		// Only colliders that have a rigidbody are pushed, and only those tagged enemy are killed;
 		// an enemy needs a child named BodyCollider.
-		foreach(Collider hit in colliders) {
-			if(hit && hit.rigidbody) {
-				hit.rigidbody.AddExplosionForce(explosionPower, explosionPos, radius, 3.0f);
-				if (hit.gameObject.tag == "enemy") {
+		foreach(Collider hitCollider in colliders) {
+			if(hitCollider && hitCollider.rigidbody) {
+				hitCollider.rigidbody.AddExplosionForce(explosionPower, explosionPos, radius, 3.0f);
+				if (hitCollider.gameObject.tag == "enemy") {
 
-					hit.gameObject.transform.FindChild("BodyCollider").gameObject.GetComponent<EnemyCollider>().KillBot();
+					hitCollider.gameObject.transform.FindChild("BodyCollider").gameObject.GetComponent<EnemyCollider>().KillBot();
 				}
 			}
 		}
