@@ -90,9 +90,6 @@ public class Cinematic1Script : MonoBehaviour {
 						projectile.transform.position = spawnPoint.transform.position;
 						projectile.transform.eulerAngles = new Vector3(0 , 0, 0);
 
-						Vector3 lTemp = train.transform.position;
-						lTemp.y += 80;
-
 					projectile.transform.LookAt(train.transform.position);
 
 					projectile.GetComponent<Rigidbody>().AddForce (projectile.transform.forward * projectileSpeed);

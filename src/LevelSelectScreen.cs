@@ -46,8 +46,6 @@ public class LevelSelectScreen : MonoBehaviour {
 
 		// bars, nrOfWaves, medalsText and the saved arrays must all be at least as long as bars.
 		for(int i = 0; i < bars.Length; i++) {
-			float temp = waves[i];
-			float temp2 = nrOfWaves[i];
 			bars[i].GetComponent<TextMesh>().text = waves[i].ToString() + " / " + nrOfWaves[i].ToString();
 			medalsText[i].GetComponent<TextMesh>().text = medals[i].ToString();
 		}

@@ -373,8 +373,8 @@ public class PlayerControlScript : MonoBehaviour
 		// dividing by zero on a wave with no bots.
 		if(botOnWaveKilled > 0 && nrOfBotsOnWave != 0)
 		{
-			float auxX = (float)botOnWaveKilled;
-			float auxY = (float)nrOfBotsOnWave;
+			float auxX = botOnWaveKilled;
+			float auxY = nrOfBotsOnWave;
 			
 			botsBarScale.x = auxX/auxY;
 			Debug.Log(botsBarScale);
